@@ -6,14 +6,14 @@ using N = System.Numerics;
 
 public static class Home
 {
-	public static void Build()
+	public static void Build(int count = 3)
 	{
 		Player.Reset();
 		GameObject bird = new GameObject("Bird") { layer = 8 };
 		bird.AddComponent<Collider>().radius = 1;
 		bird.AddComponent<Animator>();
 		bird.AddComponent<Renderer>();
-		Transform[] views = Enumerable.Range(0, 3).Select(i => new GameObject("View" + i) { transform = { position = new Vector3(10 * i - 10, 0, -10) } }.transform).ToArray();
+		Transform[] views = Enumerable.Range(0, count).Select(i => new GameObject("View" + i) { transform = { position = new Vector3(10 * i - 10, 0, -10) } }.transform).ToArray();
 		foreach (Transform view in views)
 		{
 			view.rotation = Quaternion.LookRotation(bird.transform.position - view.position);

@@ -38,6 +38,9 @@ public class JobTests
 		Assert.Equal((5, 1f), Rate);
 		Frames(60);
 		Assert.True(AtView(2));
+		Home.Build(2);
+		Frames(60);
+		Assert.True(AtView(1));
 	}
 
 	[Fact]
@@ -81,6 +84,9 @@ public class JobTests
 		Send("SetStaticFPS", "10");
 		Frames(60);
 		Assert.Equal((10, 0f), Rate);
+		Send("SetStaticFPS", "20");
+		Send("SetSimulateCamOffset", "LEFT");
+		Assert.Equal((25, 1f), Rate);
 	}
 
 	[Fact]
@@ -104,11 +110,8 @@ public class JobTests
 	}
 
 	[Fact]
-	public void AppTapPlaysTheTappedAnimationOnlyWithAFingerLifted()
+	public void AppTapPlaysTheTappedAnimation()
 	{
-		Send("PlayAnimationOnClick", "320,480");
-		Assert.False(Jumping);
-		Player.Lift(new Vector3(0, 0, 0));
 		Send("PlayAnimationOnClick", "320,480");
 		Assert.True(Jumping);
 	}

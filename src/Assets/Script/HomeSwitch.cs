@@ -68,7 +68,7 @@ public class HomeSwitch : MonoBehaviour {
 		
 		SwitchTheme2(defaultTheme2);
 		
-		currentIndex = 2;
+		currentIndex = offsetTransform.Length > 2 ? 2 : offsetTransform.Length - 1;
 		
 		
 	}
@@ -117,7 +117,7 @@ public class HomeSwitch : MonoBehaviour {
 			
 		
 		
-		if(usePowerSaveMode && Application.targetFrameRate == staticFPS)
+		if(usePowerSaveMode && Application.targetFrameRate != dynamicFPS)
 		{
 		
 			Application.targetFrameRate = dynamicFPS;

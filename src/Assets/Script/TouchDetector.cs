@@ -19,14 +19,15 @@ public class TouchDetector : MonoBehaviour
 	void Update()
 	{
 	
-		DetectTouchAtPosition(Input.mousePosition);
+		if(Input.GetMouseButtonUp(0))
+		{
+			DetectTouchAtPosition(Input.mousePosition);
+		}
 	}
 	
 	public void DetectTouchAtPosition(Vector3 position)
 	{
 		
-		if(Input.GetMouseButtonUp(0))
-		{
 		   RaycastHit hit;
        
 	        Ray ray = Camera.main.ScreenPointToRay(position);
@@ -43,9 +44,6 @@ public class TouchDetector : MonoBehaviour
 				
 			}
 			
-		
-			
-		}
 		
 		
 	}
