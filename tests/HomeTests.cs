@@ -5,9 +5,9 @@ using Xunit;
 using N = System.Numerics;
 
 // Each test starts from the example's scene, afresh, and drives it as the host does.
-public class JobTests
+public class HomeTests
 {
-	public JobTests() => Home.Build();
+	public HomeTests() => Home.Build();
 
 	static GameObject Find(string name) => GameObject.Find(name);
 	static void Send(string method, object value = null, string to = "Camera") => Find(to).SendMessage(method, value);
