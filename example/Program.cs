@@ -29,7 +29,7 @@ public static class Home
 		TouchDetector touch = camera.AddComponent<TouchDetector>();
 		touch.animationName = "Jump";
 		touch.animationDuration = 1;
-		touch.targetLayer = new LayerMask { value = 1 << 8 };
+		touch.targetLayer = new LayerMask { value = 1 << bird.layer };
 		new GameObject("Cube1") { tag = "CubeTag" }.AddComponent<Renderer>();
 		new GameObject("Cube2") { tag = "CubeTag" }.AddComponent<Renderer>();
 		new GameObject("Windmill").AddComponent<Rotate>().isEnabled = true;
